@@ -36,6 +36,7 @@ public class MapPointHolder : MonoBehaviour {
 				newicon.transform.SetParent(transform);
 				icons.Add(newicon);
 			}
+			icons[i].SetActive(true);
 			icons[i].GetComponent<UnityEngine.UI.Image>().sprite = sprites[(int)r.type];
 			icons[i].transform.localPosition = GlobalToMap(r.transform.position);
 			if(r.type == Radar.RadarType.Player){

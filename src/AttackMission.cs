@@ -1,0 +1,4 @@
+// Found by MissionManager for MissionType.Attack (KillAll, KillObject, KillBoss).
+public class AttackMission : Mission
+{
+}

@@ -1,0 +1,4 @@
+// Found by MissionManager for MissionType.Follow (Training).
+public class FollowMission : Mission
+{
+}

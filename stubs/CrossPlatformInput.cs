@@ -1,0 +1,12 @@
+// Stand-in for the Standard Assets' touch sticks: the start sets the virtual axes that the game reads.
+using System.Collections.Generic;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+	public static class CrossPlatformInputManager
+	{
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
+		public static void SetAxis(string name, float value) => axes[name] = value;
+	}
+}
