@@ -87,8 +87,10 @@ public class AttackEnemy : Enemy
 	public override void Hit(float value)
 	{
 		base.Hit(value);
-		// Taking damage wakes the bot at once, skipping the sleep poll.
-		currentState = BehaviorState.MoveToTarget;
+		// Taking damage wakes a living bot at once, skipping the sleep poll.
+		if (!isDead) {
+			currentState = BehaviorState.MoveToTarget;
+		}
 	}
 
 	void Update()

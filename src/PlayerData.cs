@@ -52,11 +52,12 @@ public class PlayerData : MonoBehaviour {
 			armorCurrent = Mathf.Min(armorCurrent,armorMax);
 			if(armorCurrent < 0){
 				TakeDamage(armorCurrent,from);
+				armorCurrent = 0;
 			}
 		}else{
 			healthCurrent += value;
 			healthCurrent = Mathf.Min(healthCurrent,healthMax);
-			if(healthCurrent < 0){
+			if(healthCurrent <= 0){
 				GameController.Instance.EndGame(from);
 			}
 		}

@@ -12,7 +12,7 @@ public class RotateParticleToParent : MonoBehaviour
 
     void Update() 
     {
-        // Requires a parent transform; only its local Y turn is negated.
-        p.startRotation = -transform.parent.localRotation.eulerAngles.y;
+        // Requires a parent transform; only its local Y turn is negated, in radians as startRotation takes.
+        p.startRotation = -transform.parent.localRotation.eulerAngles.y * Mathf.Deg2Rad;
     }
 }

@@ -198,6 +198,7 @@ public class GameTests : IDisposable
 			{
 				Assert.Equal(AttackEnemy.BehaviorState.MoveToTarget, bot.currentState);
 				bot.Hit(1000);
+				Assert.Equal(AttackEnemy.BehaviorState.Dead, bot.currentState);
 			}
 			Do("wait 2.5");
 		}
@@ -320,7 +321,7 @@ public class GameTests : IDisposable
 		PlayerData data = GameController.Instance.playerData;
 		Assert.True(data.armorCurrent < data.armorMax && data.healthCurrent == data.healthMax);
 		Do("wait 60");
-		Assert.True(data.healthCurrent < 0 && data.armorCurrent <= 0);
+		Assert.True(data.healthCurrent <= 0 && data.armorCurrent <= 0);
 		Assert.True(Shown("Lose") && !Shown("HUD") && !GameController.Instance.isGame);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Enemy>());
 		Assert.Contains("sound botShoot", output.ToString());
@@ -342,7 +343,7 @@ public class GameTests : IDisposable
 		Assert.Equal("90/100", Text("HealthBar"));
 		data.TakeDamage(50);
 		Assert.Equal(100, data.healthCurrent);
-		GameController.Instance.HitPlayer(-100, "test");
+		GameController.Instance.HitPlayer(-99, "test");
 		Assert.True(GameController.Instance.isGame);
 		GameController.Instance.HitPlayer(-1, "test");
 		Assert.False(GameController.Instance.isGame);
@@ -478,6 +479,6 @@ public class GameTests : IDisposable
 		Start();
 		Get<Hover>("Player").head.localRotation = Quaternion.Euler(0, 30, 0);
 		Do("wait 0.1");
-		Assert.Equal(-30, Get<ParticleSystem>("HeadParticle").startRotation, 3);
+		Assert.Equal(-30 * Mathf.Deg2Rad, Get<ParticleSystem>("HeadParticle").startRotation, 3);
 	}
 }
