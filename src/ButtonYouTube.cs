@@ -3,11 +3,6 @@ using UnityEngine.UI;
 
 public class ButtonYouTube : MonoBehaviour {
 
-	public ButtonYouTube()
-	{
-		
-	}
-
 	/// <summary>
 	/// Hands the channel address to the platform to open outside the game.
 	/// </summary>

@@ -11,11 +11,6 @@ public class Resizer : MonoBehaviour {
 	public float h = 3;
 	float k = 1;
 
-	public Resizer()
-	{
-		
-	}
-
 	public void ResizeGUI(){
 
 		k = w / h;

@@ -7,11 +7,6 @@ public class ShowHide : MonoBehaviour {
 	public GameObject btn2;
 	bool b = false;
 	int i;
-
-	public ShowHide()
-	{
-		
-	}
 	
 	/// <summary>
 	/// Both buttons show while any menu is active and hide otherwise.
