@@ -4,14 +4,14 @@ using System.Collections;
 [RequireComponent(typeof(Rigidbody))]
 public class AttackEnemy : Enemy 
 {
-	[HeaderAttribute("References")]
+	[Header("References")]
 	public Transform head;
 	public Transform gun;
 	public GameObject explosionEffect;
 	public GameObject mesh;
 	public GameObject shotEffect;
 
-	[HeaderAttribute("Stats/AttackBot")]
+	[Header("Stats/AttackBot")]
 	public float speed = 40.0f;
 	public float angleSpeed = 0.1f;
 	public float attackTime = 2.0f;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public abstract class Enemy : MonoBehaviour
 {
-	[HeaderAttribute("Stats")]
+	[Header("Stats")]
 	public float healthCurrent = 0;
 	public float healthMax = 0;
 	public bool isDead = false;

@@ -25,7 +25,7 @@ public class Rocket : MonoBehaviour {
 			}
 		}
 		Vector3 direction = target.position - transform.position;
-		Quaternion looktarget = Quaternion.LookRotation(direction,new Vector3(0,1,0));
+		Quaternion looktarget = Quaternion.LookRotation(direction,Vector3.up);
 		
 		transform.rotation = Quaternion.Slerp(transform.rotation,looktarget,angleSpeed);
 

@@ -25,7 +25,7 @@ public class StatBar : MonoBehaviour {
     {
         // Values are clamped to 0..pmax, so pmax must be set before the current value.
         pcur = Mathf.Clamp(a, 0, pmax);
-        dx = (float)pcur / (float)pmax;
+        dx = (float)pcur / pmax;
         dx = Mathf.Clamp01(dx);
 
         indicatorImage.fillAmount = dx;
@@ -39,7 +39,7 @@ public class StatBar : MonoBehaviour {
 
     void Update()
     {
-        dx = (float)pcur / (float)pmax;
+        dx = (float)pcur / pmax;
         dx = Mathf.Clamp01(dx);
         indicatorImage.fillAmount = dx;
         if (textIndicator != null)
