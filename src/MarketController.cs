@@ -179,9 +179,9 @@ public partial class MarketController : MonoBehaviour
 
 
             MissionManager.MissionType missionType = MissionManager.MissionType.Attack;
-            // Quest value 0 gets Follow; Survive gets Defense; every other quest keeps the Attack
+            // Training gets Follow; Survive gets Defense; every other quest keeps the Attack
             // default.
-            if ((int)quest == 0)
+            if (quest == MissionManager.QuestType.Training)
                 missionType = MissionManager.MissionType.Follow;
             else if (quest == MissionManager.QuestType.KillAll)
                 missionType = MissionManager.MissionType.Attack;

@@ -148,19 +148,19 @@ public class MissionManager : MonoBehaviour
 			for(int j=0;j<enemies;j++){
 				Enemy e = CreateNewEnemy(EnemyManager.EnemyType.Common, currentMission.unitPoints);
 				if(e){
-					currentMission.enemies.Add(e.GetComponent<Enemy>());
+					currentMission.enemies.Add(e);
 				}
 			}
 			for(int j=0;j<boss;j++){
 				Enemy e = CreateNewEnemy(EnemyManager.EnemyType.Boss, currentMission.bossPoints);
 				if(e){
-					currentMission.enemies.Add(e.GetComponent<Enemy>());
+					currentMission.enemies.Add(e);
 				}
 			}
 		}else if(quest == QuestType.KillBoss){
 			// Escorts are spawned but not added to the mission list, so only the boss has to die.
 			for(int j=0;j<enemies;j++){
-				Enemy e = CreateNewEnemy(EnemyManager.EnemyType.Common, currentMission.unitPoints);
+				CreateNewEnemy(EnemyManager.EnemyType.Common, currentMission.unitPoints);
 			}
 			for(int j=0;j<boss;j++){
 				Enemy e = CreateNewEnemy(EnemyManager.EnemyType.Boss, currentMission.bossPoints);
@@ -172,10 +172,10 @@ public class MissionManager : MonoBehaviour
 		}else if(quest == QuestType.KillObject)
 		{
 			for(int j=0;j<enemies;j++){
-				Enemy e = CreateNewEnemy(EnemyManager.EnemyType.Common, currentMission.unitPoints);
+				CreateNewEnemy(EnemyManager.EnemyType.Common, currentMission.unitPoints);
 			}
 			for(int j=0;j<boss;j++){
-				Enemy e = CreateNewEnemy(EnemyManager.EnemyType.Boss, currentMission.bossPoints);
+				CreateNewEnemy(EnemyManager.EnemyType.Boss, currentMission.bossPoints);
 			}
 			// One enemy already known to the manager is picked at random as the mission target; an
 			// empty enemy list throws here.
