@@ -107,7 +107,7 @@ public class PlayerController : MonoBehaviour {
 
 					// The shot ray ignores layers 11 and 12.
 					int mask = ~(1 << 11 | 1 << 12);
-					bool m_HitDetect = Physics.Raycast(hover.minigunShot.position, hover.minigun.forward, out hit, 80,mask);
+					bool hitDetected = Physics.Raycast(hover.minigunShot.position, hover.minigun.forward, out hit, 80,mask);
 
 					// Damage and sound happen once per minigunSpeed seconds, while the aim ray and
 					// crosshair update every frame.
@@ -115,7 +115,7 @@ public class PlayerController : MonoBehaviour {
 						attackTimer = playerData.minigunSpeed;
 						SoundManager.Instance.PlayRandomSound("minigun");
 
-						if (m_HitDetect){
+						if (hitDetected){
 							print(hit.collider.name + "  " + hit.collider.gameObject.layer);
 							if(hit.collider.tag == "Enemy"){
 								Enemy e = hit.collider.GetComponent<Enemy>();
@@ -126,7 +126,7 @@ public class PlayerController : MonoBehaviour {
 							}
 						}
 					}
-					if(m_HitDetect){
+					if(hitDetected){
 						crosshair.GetComponent<UnityEngine.UI.Image>().color = Color.white;
 						crosshair.position = Camera.main.WorldToScreenPoint(hit.point);
 					}else{

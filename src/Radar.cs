@@ -85,10 +85,10 @@ public class Radar : MonoBehaviour {
             }
 
             Vector3 dif = player.position - objects[i].transform.position;
-            float dsqr = (player.position - objects[i].transform.position).magnitude;
+            float distance = (player.position - objects[i].transform.position).magnitude;
 
             // Objects farther than maxDist from the player are hidden.
-            if (dsqr > maxDist)
+            if (distance > maxDist)
             {
                 icons[i].gameObject.SetActive(false);
             }
